@@ -1176,6 +1176,12 @@ namespace Backoffice.UI.ViewModels
             return parts.Count > 0 ? string.Join(" · ", parts) : product.Name;
         }
 
+        /// <summary>
+        /// A product is an egg product when it carries an egg grade, size or defect.
+        /// </summary>
+        private static bool IsEggProduct(Product? product) =>
+            product is not null && (product.EggGrade is not null || product.EggSize is not null || product.EggDefect is not null);
+
         private async Task<List<MassBalanceEntry>> ComputeLpMassBalanceAsync(
             List<TraceNode> roots,
             Dictionary<Guid, List<StockMovement>> docMovCache,

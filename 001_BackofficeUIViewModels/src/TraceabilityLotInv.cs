@@ -75,6 +75,10 @@ public partial class TraceabilityLotInv
     public DateTime? ProductionDate => Lot?.ProductionDate;
     public DateTime? BestBeforeDate => Lot?.BestBeforeDate;
 
+    public bool HasLayDate => LayDate.HasValue;
+    public bool HasProductionDate => ProductionDate.HasValue;
+    public bool HasBestBeforeDate => BestBeforeDate.HasValue;
+
     /// <summary>
     /// Any egg parameter marks the lot as egg-related, even when its type is not IndustryEgg.
     /// </summary>
@@ -112,7 +116,7 @@ public partial class TraceabilityLotInv
             // Zero shows as empty here, while SignedQuantityDisplay shows "0".
             if (Quantity == 0) { return string.Empty; }
 
-            var qty = Quantity.ToString("0.######");
+            var qty = Math.Abs(Quantity).ToString("0.######");
 
             if (Quantity < 0) { qty = "(" + qty + ")"; }
 

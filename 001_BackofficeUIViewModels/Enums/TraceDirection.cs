@@ -1,0 +1,7 @@
+namespace Backoffice.UI.Enums;
+
+public enum TraceDirection
+{
+    Backward,
+    Forward
+}
