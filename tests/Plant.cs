@@ -20,7 +20,7 @@ internal sealed class Plant : IDisposable
     public static readonly DateTime D1 = new(2026, 3, 2, 8, 0, 0), D2 = D1.AddDays(1), D3 = D1.AddDays(2), D4 = D1.AddDays(3);
 
     private readonly string _file = Path.Combine(Path.GetTempPath(), $"plant-{Guid.NewGuid():N}.db");
-    private readonly List<object> _rows = [];
+    private readonly BackofficeDbContext _seed;
 
     public Plant(Action<IServiceCollection>? replace = null)
     {
@@ -32,8 +32,8 @@ internal sealed class Plant : IDisposable
             .AddTransient<TraceabilityClaudeVM>();
         replace?.Invoke(services);
         Services = services.BuildServiceProvider();
-        using var db = Services.GetRequiredService<IDbContextFactory<BackofficeDbContext>>().CreateDbContext();
-        db.Database.EnsureCreated();
+        _seed = Services.GetRequiredService<IDbContextFactory<BackofficeDbContext>>().CreateDbContext();
+        _seed.Database.EnsureCreated();
     }
 
     public ServiceProvider Services { get; }
@@ -67,17 +67,11 @@ internal sealed class Plant : IDisposable
 
     private T Add<T>(T row) where T : class
     {
-        _rows.Add(row);
+        _seed.Add(row);
         return row;
     }
 
-    public void Save()
-    {
-        using var db = Services.GetRequiredService<IDbContextFactory<BackofficeDbContext>>().CreateDbContext();
-        db.AddRange(_rows);
-        db.SaveChanges();
-        _rows.Clear();
-    }
+    public void Save() => _seed.SaveChanges();
 
     /// <summary>
     /// The view model is made on a pool thread, so its UI-thread helper captures no context.
@@ -95,6 +89,7 @@ internal sealed class Plant : IDisposable
 
     public void Dispose()
     {
+        _seed.Dispose();
         Services.Dispose();
         File.Delete(_file);
     }
