@@ -410,69 +410,69 @@ internal sealed partial class TypeShapeProvider_QR : global::PolyType.SourceGenM
         case "Shared.Common.Enums.DocumentLineType":
             return this.__Resolve_DocumentLineType(type);
         case "Shared.Common.Entities.UOM":
-            return this.__Resolve_UOM(type);
+            return this.Lookup_UOM(type);
         case "Shared.Common.Entities.LotType":
-            return this.__Resolve_LotType(type);
+            return this.Lookup_LotType(type);
         case "Shared.Common.Entities.ProductionRunStatus":
-            return this.__Resolve_ProductionRunStatus(type);
+            return this.Lookup_ProductionRunStatus(type);
         case "Shared.Common.Entities.User":
-            return this.__Resolve_User(type);
+            return this.Lookup_User(type);
         case "System.Int32":
-            return this.__Resolve_Int32(type);
+            return this.Lookup_Int32(type);
         case "Shared.Common.Entities.PackagingMaterialAllocation":
-            return this.__Resolve_PackagingMaterialAllocation(type);
+            return this.Lookup_PackagingMaterialAllocation(type);
         case "Shared.Common.Entities.EggGraderProductMapping":
-            return this.__Resolve_EggGraderProductMapping(type);
+            return this.Lookup_EggGraderProductMapping(type);
         case "Shared.Common.Entities.Series":
-            return this.__Resolve_Series(type);
+            return this.Lookup_Series(type);
         case "System.String":
-            return this.__Resolve_String(type);
+            return this.Lookup_String(type);
         case "Shared.Common.ValueObjects.CarrierType":
-            return this.__Resolve_CarrierType(type);
+            return this.Lookup_CarrierType(type);
         case "Shared.Common.Entities.DocumentStatusChange":
-            return this.__Resolve_DocumentStatusChange(type);
+            return this.Lookup_DocumentStatusChange(type);
         case "Shared.Common.Entities.PackSpecMaterial":
-            return this.__Resolve_PackSpecMaterial(type);
+            return this.Lookup_PackSpecMaterial(type);
         case "System.DateTime":
-            return this.__Resolve_DateTime(type);
+            return this.Lookup_DateTime(type);
         case "Shared.Common.Entities.BOMLine":
-            return this.__Resolve_BOMLine(type);
+            return this.Lookup_BOMLine(type);
         case "Shared.Common.Entities.ProductPackagingLine":
-            return this.__Resolve_ProductPackagingLine(type);
+            return this.Lookup_ProductPackagingLine(type);
         case "Shared.Common.ValueObjects.OperationType":
-            return this.__Resolve_OperationType(type);
+            return this.Lookup_OperationType(type);
         case "Shared.Common.Entities.UOMCategory":
-            return this.__Resolve_UOMCategory(type);
+            return this.Lookup_UOMCategory(type);
         case "Shared.Common.Entities.TerminalTemplateScreen":
-            return this.__Resolve_TerminalTemplateScreen(type);
+            return this.Lookup_TerminalTemplateScreen(type);
         case "Shared.Common.Entities.SupplierProductType":
-            return this.__Resolve_SupplierProductType(type);
+            return this.Lookup_SupplierProductType(type);
         case "Shared.Common.ValueObjects.EggProducerType":
-            return this.__Resolve_EggProducerType(type);
+            return this.Lookup_EggProducerType(type);
         case "Shared.Common.Entities.LocationType":
-            return this.__Resolve_LocationType(type);
+            return this.Lookup_LocationType(type);
         case "Shared.Common.Entities.CustomerAddress":
-            return this.__Resolve_CustomerAddress(type);
+            return this.Lookup_CustomerAddress(type);
         case "Shared.Common.Entities.TerminalDocumentTemplateRule":
-            return this.__Resolve_TerminalDocumentTemplateRule(type);
+            return this.Lookup_TerminalDocumentTemplateRule(type);
         case "Shared.Common.Entities.Employee":
-            return this.__Resolve_Employee(type);
+            return this.Lookup_Employee(type);
         case "Shared.Common.Entities.ProductType":
-            return this.__Resolve_ProductType(type);
+            return this.Lookup_ProductType(type);
         case "Shared.Common.Enums.PropertyRequirement":
-            return this.__Resolve_PropertyRequirement(type);
+            return this.Lookup_PropertyRequirement(type);
         case "Shared.Common.Enums.InfeedTypeCode":
-            return this.__Resolve_InfeedTypeCode(type);
+            return this.Lookup_InfeedTypeCode(type);
         case "Shared.Common.Entities.BOM":
-            return this.__Resolve_BOM(type);
+            return this.Lookup_BOM(type);
         case "Shared.Common.Entities.TerminalTemplate":
-            return this.__Resolve_TerminalTemplate(type);
+            return this.Lookup_TerminalTemplate(type);
         case "Shared.Common.Entities.ProductionRunProductBatch":
-            return this.__Resolve_ProductionRunProductBatch(type);
+            return this.Lookup_ProductionRunProductBatch(type);
         case "Shared.Common.Enums.EggProducerTypeCode":
-            return this.__Resolve_EggProducerTypeCode(type);
+            return this.Lookup_EggProducerTypeCode(type);
         case "Shared.Common.Entities.ProductionState":
-            return this.__Resolve_ProductionState(type);
+            return this.Lookup_ProductionState(type);
         default:
             return null;
         }
