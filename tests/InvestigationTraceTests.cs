@@ -44,19 +44,19 @@ public class InvestigationTraceTests
         vm.SearchCode = " tl: TL-9 ";
         await Plant.Until(() => vm.Items.Count == 1 && !vm.IsBusy);
         var root = vm.Items[0];
-        Assert.Equal("TradeLot", root.Kind);
+        Assert.Equal(("TL:TL-9", "TradeLot"), (root.Name, root.Kind));
         Assert.Equal(["FP-1", "SH-1"], root.Children.Select(x => x.Name).Order());
         Assert.Contains("(Lote comercial)", vm.ScopeSummary);
-
-        // Unprefixed codes are tried as a trade lot first.
-        vm.SearchCode = "TL-9";
-        await Plant.Until(() => vm.Items.FirstOrDefault()?.Name == "TL:TL-9");
-        Assert.Equal("TradeLot", vm.Items[0].Kind);
 
         // "L:" forces a lot code, and no lot is coded TL-9.
         vm.SearchCode = "L:TL-9";
         await Plant.Until(() => vm.Items.Count == 0 && !vm.IsBusy);
         Assert.True(vm.ShowEmptyState);
+
+        // Unprefixed codes are tried as a trade lot first.
+        vm.SearchCode = "TL-9";
+        await Plant.Until(() => vm.Items.Count == 1 && !vm.IsBusy);
+        Assert.Equal(("TL:TL-9", "TradeLot"), (vm.Items[0].Name, vm.Items[0].Kind));
     }
 
     [Fact]

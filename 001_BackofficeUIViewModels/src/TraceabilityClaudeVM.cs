@@ -772,9 +772,9 @@ namespace Backoffice.UI.ViewModels
             TraceNode? groupRoot = null;
             if (start.Kind == TraceStartKind.TradeLot)
             {
-                // The root name is rebuilt from SearchCode with "TL:" added in front, so a code
-                // typed with the prefix shows it twice.
-                groupRoot = new TraceNode { Name = "TL:" + SearchCode.Trim(), Kind = "TradeLot" };
+                // The root name is the trade-lot code without any typed prefix, with "TL:" added in
+                // front.
+                groupRoot = new TraceNode { Name = "TL:" + ParseCode(SearchCode).Normalized, Kind = "TradeLot" };
                 roots.Add(groupRoot);
             }
 

@@ -893,7 +893,7 @@ namespace Backoffice.UI.ViewModels
             {
                 tradeLotRoot = new TraceabilityLotInv
                 {
-                    Name = "TL:" + SearchCode.Trim(),
+                    Name = "TL:" + ParseCode(SearchCode).normalized,
                     Kind = "TradeLot"
                 };
                 roots.Add(tradeLotRoot);
