@@ -28,8 +28,8 @@ public class ScreenStateTests
         Assert.Same(eggs, vm.SelectedLot);
         Assert.True(vm.HasSelection && vm.CanCopySelectedReference && vm.SelectedNodeHasEggSpecificParameters);
         Assert.Equal(("Ovos L", "RAW-1", "Solo", Plant.D1.AddDays(-2)),
-            (vm.SelectedLot.Reference, vm.SelectedLot.LotCode, vm.SelectedLot.EggProductionSystemName, vm.SelectedLot.LayDate));
-        Assert.Equal("-100 cx", vm.SelectedLot.SignedQuantityDisplay);
+            (eggs.Reference, eggs.LotCode, eggs.EggProductionSystemName, eggs.LayDate));
+        Assert.Equal("-100 cx", eggs.SignedQuantityDisplay);
 
         // A grid row wraps the node in DataItem; a row without one clears the selection.
         vm.SelectedRow = new { DataItem = lp };
