@@ -1,6 +1,7 @@
 using System.Globalization;
 using Backoffice.UI.ViewModels;
 using Data.Entities.Enums;
+using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Shared.Common.Entities;
 using Shared.Common.Filters;
@@ -81,6 +82,48 @@ public class ScreenStateTests
 
         Assert.All(plant.Dialogs.Errors, x => Assert.Equal(("Erro ao atualizar", "base indisponível"), x));
         Assert.True(investigation.RefreshCommand.CanExecute(null) && claude.RefreshCommand.CanExecute(null));
+    }
+
+    [Fact]
+    public async Task A_refresh_that_was_overtaken_leaves_the_newer_result()
+    {
+        using var plant = new Plant(s => s.AddSingleton<IInventoryService>(p =>
+            new HeldInventory(new Data.InventoryService(p.GetRequiredService<IDbContextFactory<Data.BackofficeDbContext>>()))));
+        plant.SeedEggRun();
+        var held = (HeldInventory)plant.Services.GetRequiredService<IInventoryService>();
+        var vm = await plant.Screen<TraceabilityInvestigationVM>();
+
+        // SH-1's tree is built and its run waits on the mass balance query when the code is cleared.
+        vm.SearchCode = "SH-1";
+        await held.Reached.Task.WaitAsync(TimeSpan.FromSeconds(10));
+        // The debouncer hands out the running refresh once it has started.
+        var stale = Task.CompletedTask;
+        await Plant.Until(() => !(stale = vm.RefreshCommand.ExecuteAsync(null)).IsCompleted);
+        vm.CodeClearCommand.Execute(null);
+        await Plant.Until(() => !vm.IsBusy);
+        held.Release.SetResult();
+        await stale;
+        Console.Error.WriteLine($"AFTER items={vm.Items.Count} mb={vm.HasMassBalance} stale={stale.Status}");
+
+        Assert.Empty(vm.Items);
+        Assert.False(vm.HasMassBalance);
+    }
+
+    private sealed class HeldInventory(IInventoryService inner) : IInventoryService
+    {
+        public TaskCompletionSource Reached { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
+        public TaskCompletionSource Release { get; } = new(TaskCreationOptions.RunContinuationsAsynchronously);
+
+        public async Task<List<StockMovement>> GetStockHistoryAsync(InventoryFilter filter)
+        {
+            if (filter.OutputLotId is not null && Reached.TrySetResult())
+            {
+                Console.Error.WriteLine("HELD " + Environment.StackTrace);
+                await Release.Task;
+            }
+
+            return await inner.GetStockHistoryAsync(filter);
+        }
     }
 
     private sealed class FailingInventory : IInventoryService

@@ -473,6 +473,7 @@ namespace Backoffice.UI.ViewModels
                 // The balance is computed before the UI update, so Items and MassBalanceEntries
                 // are replaced together in one UI-thread pass and always describe the same tree.
                 var mbEntries = await ComputeLpMassBalanceAsync(roots, docMovCache, ct);
+                if (ct.IsCancellationRequested) return;
 
                 await _uiThreadHelper.RunOnUIThreadAsync(() =>
                 {

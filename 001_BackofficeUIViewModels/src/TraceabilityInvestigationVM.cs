@@ -496,6 +496,10 @@ namespace Backoffice.UI.ViewModels
                 // Mass balance runs after the tree because the tree walk fills massBalanceScopes
                 // and warms the document caches it reuses.
                 var massBalance = await BuildMassBalanceAsync(start, massBalanceScopes, docMovCache, docMovByOutputLotCache, ct).ConfigureAwait(false);
+                if (ct.IsCancellationRequested)
+                {
+                    return;
+                }
 
                 await _uiThreadHelper.RunOnUIThreadAsync(() =>
                 {
