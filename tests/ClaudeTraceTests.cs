@@ -13,7 +13,12 @@ public class ClaudeTraceTests
     public async Task Forward_trace_follows_consuming_productions_to_their_output_lots_and_shipments()
     {
         using var plant = new Plant();
-        plant.SeedEggRun();
+        var run = plant.SeedEggRun();
+        // EX-2 books the same 100 kg out of the store and into the customer.
+        var ex2 = Plant.Doc("EX-2", DocumentType.EXId);
+        plant.Move(ex2, run.Liquid, 100, Plant.D4, plant.Kg, direction: Data.Entities.Enums.StockMovementDirection.Output);
+        plant.Move(ex2, run.Liquid, 100, Plant.D4, plant.Kg, consumed: true);
+        plant.Save();
         var vm = await plant.Screen<TraceabilityClaudeVM>();
 
         vm.IsForward = true;
@@ -24,8 +29,9 @@ public class ClaudeTraceTests
         Assert.Equal(("LP-1", "Produção", 100m), (lp.Name, lp.Kind, lp.Quantity));
         Assert.Equal(["FP-1", "SH-1"], lp.Children.Select(x => x.Name).Order());
         Assert.Empty(lp.Child("SH-1").Children);
-        var shipment = Assert.Single(lp.Child("FP-1").Children);
+        var shipment = lp.Child("FP-1").Child("EX-1");
         Assert.Equal(("EX-1", "Expedição", "Mercado", "-600 kg"), (shipment.Name, shipment.Kind, shipment.DestinationName, shipment.SignedQuantityDisplay));
+        Assert.Equal("-100 kg", lp.Child("FP-1").Child("EX-2").SignedQuantityDisplay);
     }
 
     [Fact]

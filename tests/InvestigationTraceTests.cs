@@ -103,6 +103,10 @@ public class InvestigationTraceTests
         var outA = plant.Lot("OUT-A", pulp);
         plant.Move(rework, outA, 6, Plant.D2, plant.Kg, consumed: true);
         plant.Move(rework, outA, 6, Plant.D2, plant.Kg);
+        // EX-3 books the same 2 kg out of the store and into the customer.
+        var ex3 = Plant.Doc("EX-3", DocumentType.EXId);
+        plant.Move(ex3, outA, 2, Plant.D3, plant.Kg, direction: Data.Entities.Enums.StockMovementDirection.Output);
+        plant.Move(ex3, outA, 2, Plant.D3, plant.Kg, consumed: true);
         plant.Save();
         var vm = await plant.Screen<TraceabilityInvestigationVM>();
 
@@ -114,7 +118,8 @@ public class InvestigationTraceTests
         Assert.Equal(first.Id, lpNode.ProductionBatchId);
         var outNode = Assert.Single(lpNode.Children);
         Assert.Equal("OUT-A", outNode.Name);
-        Assert.Equal("LP-3", Assert.Single(outNode.Children).Name);
+        Assert.Equal(["EX-3", "LP-3"], outNode.Children.Select(x => x.Name));
+        Assert.Equal("-2 kg", outNode.Child("EX-3").SignedQuantityDisplay);
         Assert.Equal("Escopo: lote de produção completo", lpNode.MassBalanceScopeText);
         Assert.Equal([new MassBalanceLineVM("kg", 6, 6 + 6), new MassBalanceLineVM("un", 100, 0)], vm.MassBalanceLines);
         Assert.StartsWith("Para frente:", vm.MassBalanceNote);

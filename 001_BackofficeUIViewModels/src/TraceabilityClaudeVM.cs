@@ -1072,7 +1072,11 @@ namespace Backoffice.UI.ViewModels
                     Lot = first.Lot,
                     Customer = first.Customer,
                     Date = docGroup.Min(m => m.Date),
-                    Quantity = docGroup.Sum(m => Math.Abs(m.Quantity)),
+                    // A shipment may book the lot both out of the store and into the customer; both
+                    // sides are the same goods, so the larger side is the shipped quantity.
+                    Quantity = Math.Max(
+                        docGroup.Where(m => m.Direction == StockMovementDirection.Debit).Sum(m => Math.Abs(m.Quantity)),
+                        docGroup.Where(m => m.Direction != StockMovementDirection.Debit).Sum(m => Math.Abs(m.Quantity))),
                     UOM = first.UOM,
                     MovementDirection = StockMovementDirection.Debit
                 });

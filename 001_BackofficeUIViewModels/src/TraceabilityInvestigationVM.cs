@@ -1217,7 +1217,11 @@ namespace Backoffice.UI.ViewModels
                     Lot = sample.Lot,
                     Customer = sample.Customer,
                     Date = g.Min(x => x.Date),
-                    Quantity = g.Sum(x => Math.Abs(x.Quantity)),
+                    // A shipment may book the lot both out of the store and into the customer; both
+                    // sides are the same goods, so the larger side is the shipped quantity.
+                    Quantity = Math.Max(
+                        g.Where(x => x.Direction == StockMovementDirection.Output).Sum(x => Math.Abs(x.Quantity)),
+                        g.Where(x => x.Direction != StockMovementDirection.Output).Sum(x => Math.Abs(x.Quantity))),
                     UOM = sample.UOM,
                     MovementDirection = StockMovementDirection.Output
                 });
