@@ -1304,9 +1304,10 @@ namespace Backoffice.UI.ViewModels
 
         public void Dispose()
         {
-            // Unhooks the handler and cancels any run still in progress. A debounced call already
-            // scheduled can still start afterwards and create a new source.
+            // Unhooks the handler, stops the debouncer so a scheduled call starts no run, and
+            // cancels any run still in progress.
             Items.CollectionChanged -= Items_CollectionChanged;
+            _refreshLotsDebounced.Dispose();
             lock (_refreshCtsLock)
             {
                 _refreshCts?.Cancel();

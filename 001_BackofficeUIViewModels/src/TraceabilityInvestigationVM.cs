@@ -1585,12 +1585,12 @@ namespace Backoffice.UI.ViewModels
         }
 
         /// <summary>
-        /// Cancels any running refresh; the debouncer is not stopped, so a pending call can still
-        /// start one.
+        /// Stops the debouncer, so a pending call starts no refresh, and cancels any running one.
         /// </summary>
         public void Dispose()
         {
             Items.CollectionChanged -= Items_CollectionChanged;
+            _refreshLotsDebounced.Dispose();
 
             lock (_refreshCtsLock)
             {

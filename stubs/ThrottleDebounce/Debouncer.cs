@@ -11,14 +11,15 @@ public static class Debouncer
 
 /// <summary>
 /// Each Invoke restarts the wait; func runs once the wait has passed since the last call (trailing),
-/// and at once on the first call of a quiet period (leading).
+/// and at once on the first call of a quiet period (leading). Once disposed, it runs func no more.
 /// </summary>
-public sealed class RateLimitedFunc<TResult>(Func<TResult> func, TimeSpan wait, bool leading, bool trailing)
+public sealed class RateLimitedFunc<TResult>(Func<TResult> func, TimeSpan wait, bool leading, bool trailing) : IDisposable
 {
     private readonly object _gate = new();
     private Timer? _timer;
     private int _generation;
     private bool _pending;
+    private bool _disposed;
     private TResult? _result;
 
     /// <summary>
@@ -28,6 +29,11 @@ public sealed class RateLimitedFunc<TResult>(Func<TResult> func, TimeSpan wait, 
     {
         lock (_gate)
         {
+            if (_disposed)
+            {
+                return _result;
+            }
+
             var quiet = _timer is null;
             var generation = ++_generation;
             _timer?.Dispose();
@@ -62,6 +68,17 @@ public sealed class RateLimitedFunc<TResult>(Func<TResult> func, TimeSpan wait, 
         }
 
         Run();
+    }
+
+    public void Dispose()
+    {
+        lock (_gate)
+        {
+            _disposed = true;
+            ++_generation;
+            _timer?.Dispose();
+            _timer = null;
+        }
     }
 
     private TResult Run()
