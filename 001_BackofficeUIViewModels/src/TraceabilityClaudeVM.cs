@@ -990,9 +990,8 @@ namespace Backoffice.UI.ViewModels
             TraceNode? groupRoot = null;
             if (start.Kind == TraceStartKind.TradeLot)
             {
-                // The forward group root uses the raw trimmed code with no prefix, unlike the
-                // backward root.
-                groupRoot = new TraceNode { Name = SearchCode.Trim() ?? "", Kind = "TradeLot" };
+                // The forward group root is named like the backward root.
+                groupRoot = new TraceNode { Name = "TL:" + ParseCode(SearchCode).Normalized, Kind = "TradeLot" };
                 roots.Add(groupRoot);
             }
 

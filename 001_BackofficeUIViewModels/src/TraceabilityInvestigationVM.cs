@@ -1136,7 +1136,7 @@ namespace Backoffice.UI.ViewModels
             {
                 tradeLotRoot = new TraceabilityLotInv
                 {
-                    Name = SearchCode.Trim(),
+                    Name = "TL:" + ParseCode(SearchCode).normalized,
                     Kind = "TradeLot"
                 };
                 roots.Add(tradeLotRoot);
