@@ -8,41 +8,41 @@ namespace PolyType.SourceGenerator
     internal sealed partial class TypeShapeProvider_QR : SourceGenTypeShapeProvider
     {
         /// <summary>
-        /// Each Lookup_ method checks for exactly one type and returns its shape, or null for any
+        /// Each __Resolve_ method checks for exactly one type and returns its shape, or null for any
         /// other type, including a type derived from it, since the test is equality on Type rather
         /// than assignability. A null result tells the caller to try the next candidate, so adding
         /// a type means adding its own method rather than widening an existing test.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_UOM(Type type) => type == typeof(global::Shared.Common.Entities.UOM) ? UOM : null;
+        private ITypeShape? __Resolve_UOM(Type type) => type == typeof(global::Shared.Common.Entities.UOM) ? UOM : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_LotType(Type type) => type == typeof(global::Shared.Common.Entities.LotType) ? LotType : null;
+        private ITypeShape? __Resolve_LotType(Type type) => type == typeof(global::Shared.Common.Entities.LotType) ? LotType : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_ProductionRunStatus(Type type) => type == typeof(global::Shared.Common.Entities.ProductionRunStatus) ? ProductionRunStatus : null;
+        private ITypeShape? __Resolve_ProductionRunStatus(Type type) => type == typeof(global::Shared.Common.Entities.ProductionRunStatus) ? ProductionRunStatus : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_User(Type type) => type == typeof(global::Shared.Common.Entities.User) ? User : null;
+        private ITypeShape? __Resolve_User(Type type) => type == typeof(global::Shared.Common.Entities.User) ? User : null;
 
         /// <summary>
-        /// This and Lookup_String and Lookup_DateTime compare against the exact primitive type, so
-        /// int? or other nullable forms get null here and need their own shape.
+        /// This and __Resolve_String and __Resolve_DateTime compare against the exact primitive
+        /// type, so int? or other nullable forms get null here and need their own shape.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_Int32(Type type) => type == typeof(int) ? Int32 : null;
+        private ITypeShape? __Resolve_Int32(Type type) => type == typeof(int) ? Int32 : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_PackagingMaterialAllocation(Type type) => type == typeof(global::Shared.Common.Entities.PackagingMaterialAllocation) ? PackagingMaterialAllocation : null;
+        private ITypeShape? __Resolve_PackagingMaterialAllocation(Type type) => type == typeof(global::Shared.Common.Entities.PackagingMaterialAllocation) ? PackagingMaterialAllocation : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_EggGraderProductMapping(Type type) => type == typeof(global::Shared.Common.Entities.EggGraderProductMapping) ? EggGraderProductMapping : null;
+        private ITypeShape? __Resolve_EggGraderProductMapping(Type type) => type == typeof(global::Shared.Common.Entities.EggGraderProductMapping) ? EggGraderProductMapping : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_Series(Type type) => type == typeof(global::Shared.Common.Entities.Series) ? Series : null;
+        private ITypeShape? __Resolve_Series(Type type) => type == typeof(global::Shared.Common.Entities.Series) ? Series : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_String(Type type) => type == typeof(string) ? String : null;
+        private ITypeShape? __Resolve_String(Type type) => type == typeof(string) ? String : null;
 
         /// <summary>
         /// CarrierType, OperationType and EggProducerType are value objects under
@@ -51,71 +51,71 @@ namespace PolyType.SourceGenerator
         /// namespace.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_CarrierType(Type type) => type == typeof(global::Shared.Common.ValueObjects.CarrierType) ? CarrierType : null;
+        private ITypeShape? __Resolve_CarrierType(Type type) => type == typeof(global::Shared.Common.ValueObjects.CarrierType) ? CarrierType : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_DocumentStatusChange(Type type) => type == typeof(global::Shared.Common.Entities.DocumentStatusChange) ? DocumentStatusChange : null;
+        private ITypeShape? __Resolve_DocumentStatusChange(Type type) => type == typeof(global::Shared.Common.Entities.DocumentStatusChange) ? DocumentStatusChange : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_PackSpecMaterial(Type type) => type == typeof(global::Shared.Common.Entities.PackSpecMaterial) ? PackSpecMaterial : null;
+        private ITypeShape? __Resolve_PackSpecMaterial(Type type) => type == typeof(global::Shared.Common.Entities.PackSpecMaterial) ? PackSpecMaterial : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_DateTime(Type type) => type == typeof(global::System.DateTime) ? DateTime : null;
+        private ITypeShape? __Resolve_DateTime(Type type) => type == typeof(global::System.DateTime) ? DateTime : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_BOMLine(Type type) => type == typeof(global::Shared.Common.Entities.BOMLine) ? BOMLine : null;
+        private ITypeShape? __Resolve_BOMLine(Type type) => type == typeof(global::Shared.Common.Entities.BOMLine) ? BOMLine : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_ProductPackagingLine(Type type) => type == typeof(global::Shared.Common.Entities.ProductPackagingLine) ? ProductPackagingLine : null;
+        private ITypeShape? __Resolve_ProductPackagingLine(Type type) => type == typeof(global::Shared.Common.Entities.ProductPackagingLine) ? ProductPackagingLine : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_OperationType(Type type) => type == typeof(global::Shared.Common.ValueObjects.OperationType) ? OperationType : null;
+        private ITypeShape? __Resolve_OperationType(Type type) => type == typeof(global::Shared.Common.ValueObjects.OperationType) ? OperationType : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_UOMCategory(Type type) => type == typeof(global::Shared.Common.Entities.UOMCategory) ? UOMCategory : null;
+        private ITypeShape? __Resolve_UOMCategory(Type type) => type == typeof(global::Shared.Common.Entities.UOMCategory) ? UOMCategory : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_TerminalTemplateScreen(Type type) => type == typeof(global::Shared.Common.Entities.TerminalTemplateScreen) ? TerminalTemplateScreen : null;
+        private ITypeShape? __Resolve_TerminalTemplateScreen(Type type) => type == typeof(global::Shared.Common.Entities.TerminalTemplateScreen) ? TerminalTemplateScreen : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_SupplierProductType(Type type) => type == typeof(global::Shared.Common.Entities.SupplierProductType) ? SupplierProductType : null;
+        private ITypeShape? __Resolve_SupplierProductType(Type type) => type == typeof(global::Shared.Common.Entities.SupplierProductType) ? SupplierProductType : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_EggProducerType(Type type) => type == typeof(global::Shared.Common.ValueObjects.EggProducerType) ? EggProducerType : null;
+        private ITypeShape? __Resolve_EggProducerType(Type type) => type == typeof(global::Shared.Common.ValueObjects.EggProducerType) ? EggProducerType : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_LocationType(Type type) => type == typeof(global::Shared.Common.Entities.LocationType) ? LocationType : null;
+        private ITypeShape? __Resolve_LocationType(Type type) => type == typeof(global::Shared.Common.Entities.LocationType) ? LocationType : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_CustomerAddress(Type type) => type == typeof(global::Shared.Common.Entities.CustomerAddress) ? CustomerAddress : null;
+        private ITypeShape? __Resolve_CustomerAddress(Type type) => type == typeof(global::Shared.Common.Entities.CustomerAddress) ? CustomerAddress : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_TerminalDocumentTemplateRule(Type type) => type == typeof(global::Shared.Common.Entities.TerminalDocumentTemplateRule) ? TerminalDocumentTemplateRule : null;
+        private ITypeShape? __Resolve_TerminalDocumentTemplateRule(Type type) => type == typeof(global::Shared.Common.Entities.TerminalDocumentTemplateRule) ? TerminalDocumentTemplateRule : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_Employee(Type type) => type == typeof(global::Shared.Common.Entities.Employee) ? Employee : null;
+        private ITypeShape? __Resolve_Employee(Type type) => type == typeof(global::Shared.Common.Entities.Employee) ? Employee : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_ProductType(Type type) => type == typeof(global::Shared.Common.Entities.ProductType) ? ProductType : null;
+        private ITypeShape? __Resolve_ProductType(Type type) => type == typeof(global::Shared.Common.Entities.ProductType) ? ProductType : null;
 
         /// <summary>
         /// PropertyRequirement, InfeedTypeCode and EggProducerTypeCode are enums, and are still
         /// matched by exact type, so their underlying integer type does not match here.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_PropertyRequirement(Type type) => type == typeof(global::Shared.Common.Enums.PropertyRequirement) ? PropertyRequirement : null;
+        private ITypeShape? __Resolve_PropertyRequirement(Type type) => type == typeof(global::Shared.Common.Enums.PropertyRequirement) ? PropertyRequirement : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_InfeedTypeCode(Type type) => type == typeof(global::Shared.Common.Enums.InfeedTypeCode) ? InfeedTypeCode : null;
+        private ITypeShape? __Resolve_InfeedTypeCode(Type type) => type == typeof(global::Shared.Common.Enums.InfeedTypeCode) ? InfeedTypeCode : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_BOM(Type type) => type == typeof(global::Shared.Common.Entities.BOM) ? BOM : null;
+        private ITypeShape? __Resolve_BOM(Type type) => type == typeof(global::Shared.Common.Entities.BOM) ? BOM : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_TerminalTemplate(Type type) => type == typeof(global::Shared.Common.Entities.TerminalTemplate) ? TerminalTemplate : null;
+        private ITypeShape? __Resolve_TerminalTemplate(Type type) => type == typeof(global::Shared.Common.Entities.TerminalTemplate) ? TerminalTemplate : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_ProductionRunProductBatch(Type type) => type == typeof(global::Shared.Common.Entities.ProductionRunProductBatch) ? ProductionRunProductBatch : null;
+        private ITypeShape? __Resolve_ProductionRunProductBatch(Type type) => type == typeof(global::Shared.Common.Entities.ProductionRunProductBatch) ? ProductionRunProductBatch : null;
 
         /// <summary>
         /// EggProducerTypeCode in Shared.Common.Enums and EggProducerType in
@@ -123,10 +123,10 @@ namespace PolyType.SourceGenerator
         /// never resolves to the shape of the other.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_EggProducerTypeCode(Type type) => type == typeof(global::Shared.Common.Enums.EggProducerTypeCode) ? EggProducerTypeCode : null;
+        private ITypeShape? __Resolve_EggProducerTypeCode(Type type) => type == typeof(global::Shared.Common.Enums.EggProducerTypeCode) ? EggProducerTypeCode : null;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private ITypeShape? Lookup_ProductionState(Type type) => type == typeof(global::Shared.Common.Entities.ProductionState) ? ProductionState : null;
+        private ITypeShape? __Resolve_ProductionState(Type type) => type == typeof(global::Shared.Common.Entities.ProductionState) ? ProductionState : null;
 
         /// <summary>
         /// Each Create_ method returns the shape held in the property of the same type, so repeated

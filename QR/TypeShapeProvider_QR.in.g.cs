@@ -410,69 +410,69 @@ internal sealed partial class TypeShapeProvider_QR : global::PolyType.SourceGenM
         case "Shared.Common.Enums.DocumentLineType":
             return this.__Resolve_DocumentLineType(type);
         case "Shared.Common.Entities.UOM":
-            return this.Lookup_UOM(type);
+            return this.__Resolve_UOM(type);
         case "Shared.Common.Entities.LotType":
-            return this.Lookup_LotType(type);
+            return this.__Resolve_LotType(type);
         case "Shared.Common.Entities.ProductionRunStatus":
-            return this.Lookup_ProductionRunStatus(type);
+            return this.__Resolve_ProductionRunStatus(type);
         case "Shared.Common.Entities.User":
-            return this.Lookup_User(type);
+            return this.__Resolve_User(type);
         case "System.Int32":
-            return this.Lookup_Int32(type);
+            return this.__Resolve_Int32(type);
         case "Shared.Common.Entities.PackagingMaterialAllocation":
-            return this.Lookup_PackagingMaterialAllocation(type);
+            return this.__Resolve_PackagingMaterialAllocation(type);
         case "Shared.Common.Entities.EggGraderProductMapping":
-            return this.Lookup_EggGraderProductMapping(type);
+            return this.__Resolve_EggGraderProductMapping(type);
         case "Shared.Common.Entities.Series":
-            return this.Lookup_Series(type);
+            return this.__Resolve_Series(type);
         case "System.String":
-            return this.Lookup_String(type);
+            return this.__Resolve_String(type);
         case "Shared.Common.ValueObjects.CarrierType":
-            return this.Lookup_CarrierType(type);
+            return this.__Resolve_CarrierType(type);
         case "Shared.Common.Entities.DocumentStatusChange":
-            return this.Lookup_DocumentStatusChange(type);
+            return this.__Resolve_DocumentStatusChange(type);
         case "Shared.Common.Entities.PackSpecMaterial":
-            return this.Lookup_PackSpecMaterial(type);
+            return this.__Resolve_PackSpecMaterial(type);
         case "System.DateTime":
-            return this.Lookup_DateTime(type);
+            return this.__Resolve_DateTime(type);
         case "Shared.Common.Entities.BOMLine":
-            return this.Lookup_BOMLine(type);
+            return this.__Resolve_BOMLine(type);
         case "Shared.Common.Entities.ProductPackagingLine":
-            return this.Lookup_ProductPackagingLine(type);
+            return this.__Resolve_ProductPackagingLine(type);
         case "Shared.Common.ValueObjects.OperationType":
-            return this.Lookup_OperationType(type);
+            return this.__Resolve_OperationType(type);
         case "Shared.Common.Entities.UOMCategory":
-            return this.Lookup_UOMCategory(type);
+            return this.__Resolve_UOMCategory(type);
         case "Shared.Common.Entities.TerminalTemplateScreen":
-            return this.Lookup_TerminalTemplateScreen(type);
+            return this.__Resolve_TerminalTemplateScreen(type);
         case "Shared.Common.Entities.SupplierProductType":
-            return this.Lookup_SupplierProductType(type);
+            return this.__Resolve_SupplierProductType(type);
         case "Shared.Common.ValueObjects.EggProducerType":
-            return this.Lookup_EggProducerType(type);
+            return this.__Resolve_EggProducerType(type);
         case "Shared.Common.Entities.LocationType":
-            return this.Lookup_LocationType(type);
+            return this.__Resolve_LocationType(type);
         case "Shared.Common.Entities.CustomerAddress":
-            return this.Lookup_CustomerAddress(type);
+            return this.__Resolve_CustomerAddress(type);
         case "Shared.Common.Entities.TerminalDocumentTemplateRule":
-            return this.Lookup_TerminalDocumentTemplateRule(type);
+            return this.__Resolve_TerminalDocumentTemplateRule(type);
         case "Shared.Common.Entities.Employee":
-            return this.Lookup_Employee(type);
+            return this.__Resolve_Employee(type);
         case "Shared.Common.Entities.ProductType":
-            return this.Lookup_ProductType(type);
+            return this.__Resolve_ProductType(type);
         case "Shared.Common.Enums.PropertyRequirement":
-            return this.Lookup_PropertyRequirement(type);
+            return this.__Resolve_PropertyRequirement(type);
         case "Shared.Common.Enums.InfeedTypeCode":
-            return this.Lookup_InfeedTypeCode(type);
+            return this.__Resolve_InfeedTypeCode(type);
         case "Shared.Common.Entities.BOM":
-            return this.Lookup_BOM(type);
+            return this.__Resolve_BOM(type);
         case "Shared.Common.Entities.TerminalTemplate":
-            return this.Lookup_TerminalTemplate(type);
+            return this.__Resolve_TerminalTemplate(type);
         case "Shared.Common.Entities.ProductionRunProductBatch":
-            return this.Lookup_ProductionRunProductBatch(type);
+            return this.__Resolve_ProductionRunProductBatch(type);
         case "Shared.Common.Enums.EggProducerTypeCode":
-            return this.Lookup_EggProducerTypeCode(type);
+            return this.__Resolve_EggProducerTypeCode(type);
         case "Shared.Common.Entities.ProductionState":
-            return this.Lookup_ProductionState(type);
+            return this.__Resolve_ProductionState(type);
         default:
             return null;
         }
