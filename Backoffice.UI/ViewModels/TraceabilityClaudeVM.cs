@@ -1224,13 +1224,12 @@ namespace Backoffice.UI.ViewModels
                 var docMovs = await GetDocMovsCachedAsync(docMovCache, lpDocId, ct).ConfigureAwait(false);
 
                 // Both sets are Credit movements on the LP document: those into a virtual location
-                // are the inputs consumed, those into a real location are the outputs produced, so
-                // the name of the second list does not match its filter.
+                // are the inputs consumed, those into a real location are the outputs produced.
                 var creditVirtual = docMovs.Where(m => m.Direction == StockMovementDirection.Credit && m.ToLocation?.IsVirtual == true).ToList();
-                var debitReal = docMovs.Where(m => m.Direction == StockMovementDirection.Credit && m.ToLocation != null && !m.ToLocation.IsVirtual).ToList();
+                var creditReal = docMovs.Where(m => m.Direction == StockMovementDirection.Credit && m.ToLocation != null && !m.ToLocation.IsVirtual).ToList();
 
                 var inputsBase = creditVirtual.Sum(BaseQty);
-                decimal outputsBase = debitReal.Sum(BaseQty);
+                decimal outputsBase = creditReal.Sum(BaseQty);
 
                 // A production document with neither inputs nor outputs is left out of the balance
                 // altogether, so it adds nothing to the totals or to the count in the summary.
@@ -1243,7 +1242,7 @@ namespace Backoffice.UI.ViewModels
                 // yield.
                 if (eggInputsBase == 0m) eggInputsBase = inputsBase;
 
-                var outputLines = debitReal
+                var outputLines = creditReal
                     .GroupBy(m => m.ProductId)
                     .Select(g =>
                     {
