@@ -935,7 +935,7 @@ namespace Backoffice.UI.ViewModels
 
             var components = docMovs
                 .Where(IsLpInputToVirtual)
-                .GroupBy(m => new { ProdId = (Guid?)m.ProductId, LotCode = m.Lot?.Code })
+                .GroupBy(m => new { ProdId = m.ProductId, LotCode = m.Lot?.Code })
                 .OrderByDescending(g => g.Max(x => x.Date))
                 .ToList();
 
@@ -1125,7 +1125,7 @@ namespace Backoffice.UI.ViewModels
                 var outs = docMovs
                     .Where(IsLpOutputToReal)
                     .Where(m => m.Lot != null && !string.IsNullOrWhiteSpace(m.Lot.Code))
-                    .GroupBy(m => new { Code = m.Lot!.Code!, ProdId = (Guid?)m.ProductId })
+                    .GroupBy(m => new { Code = m.Lot!.Code!, ProdId = m.ProductId })
                     .OrderBy(x => x.Min(m => m.Date))
                     .ToList();
 

@@ -397,7 +397,7 @@ namespace Backoffice.UI.ViewModels
                 var products = start.Lots
                     .Select(x => x.Product)
                     .Where(x => x is not null)
-                    .DistinctBy(x => (Guid?)x.Id)
+                    .DistinctBy(x => x.Id)
                     .OrderBy(x => x.Name)
                     .ToList();
 
@@ -725,7 +725,7 @@ namespace Backoffice.UI.ViewModels
             // different products.
             var groups = history
                 .Where(x => x.Lot is not null && !string.IsNullOrWhiteSpace(x.Lot.Code))
-                .GroupBy(x => (LotCode: x.Lot!.Code!, ProductId: (Guid?)x.ProductId))
+                .GroupBy(x => (LotCode: x.Lot!.Code!, ProductId: x.ProductId))
                 .ToList();
 
             if (groups.Count == 0)
@@ -1283,7 +1283,7 @@ namespace Backoffice.UI.ViewModels
                 var outputGroups = docMovs
                     .Where(IsLpOutputToReal)
                     .Where(x => x.Lot is not null && !string.IsNullOrWhiteSpace(x.Lot.Code))
-                    .GroupBy(x => (LotCode: x.Lot!.Code!, ProductId: (Guid?)x.ProductId))
+                    .GroupBy(x => (LotCode: x.Lot!.Code!, ProductId: x.ProductId))
                     .OrderBy(x => x.Min(m => m.Date))
                     .ToList();
 
