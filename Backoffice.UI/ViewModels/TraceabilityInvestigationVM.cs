@@ -324,7 +324,6 @@ namespace Backoffice.UI.ViewModels
 
         private async Task RefreshLotsCoreAsync()
         {
-            CancellationTokenSource localCts;
             CancellationToken ct;
 
             // Each refresh takes a sequence number; only the newest one may touch IsBusy, so an
@@ -338,8 +337,7 @@ namespace Backoffice.UI.ViewModels
                 _refreshCts?.Cancel();
                 _refreshCts?.Dispose();
                 _refreshCts = new CancellationTokenSource();
-                localCts = _refreshCts;
-                ct = localCts.Token;
+                ct = _refreshCts.Token;
             }
 
             try
@@ -696,11 +694,9 @@ namespace Backoffice.UI.ViewModels
                 LotTypeIds = null
             };
 
-            var lotNodes = await _lotService.GetAllAsync(
+            return await _lotService.GetAllAsync(
                 lotFilter,
                 includes: ["TradeLot", "Product"]).ConfigureAwait(false) ?? new List<Lot>();
-
-            return lotNodes;
         }
 
         private async Task<List<StartLot>> ResolveLotCodeAsync(
@@ -733,7 +729,7 @@ namespace Backoffice.UI.ViewModels
                 return new List<StartLot>();
             }
 
-            var resolved = groups
+            return groups
                 .Select(g =>
                 {
                     var sample = g.First();
@@ -741,8 +737,6 @@ namespace Backoffice.UI.ViewModels
                 })
                 .DistinctBy(x => (x.LotCode, x.ProductId))
                 .ToList();
-
-            return resolved;
         }
 
         private async Task<List<StockMovement>> GetHistoryCachedAsync(
