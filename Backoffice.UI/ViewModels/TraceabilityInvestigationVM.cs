@@ -654,10 +654,10 @@ namespace Backoffice.UI.ViewModels
                 }
             }
 
-            var lotNodes = await ResolveLotCodeAsync(normalized, historyCache, ct).ConfigureAwait(false);
-            if (lotNodes.Count > 0)
+            var startLots = await ResolveLotCodeAsync(normalized, historyCache, ct).ConfigureAwait(false);
+            if (startLots.Count > 0)
             {
-                return new StartResolution(TraceStartKind.LotCode, lotNodes);
+                return new StartResolution(TraceStartKind.LotCode, startLots);
             }
 
             return null;
